@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using Delaunay;
+using UnityEngine;
+
+namespace Delaunay.Geo
+{
+	public sealed class Polygon
+	{
+		private List<Vector2> _vertices;
+		public Polygon(List<Vector2> vertices)
+		{
+			_vertices = vertices;
+		}
+
+		public float Area()
+		{
+			return Mathf.Abs(SignedDoubleArea() * 0.5f);
+		}
+
+		public Winding Winding()
+		{
+			float signedDoubleArea = SignedDoubleArea();
+			if(signedDoubleArea < 0)
+			{
+				return Delaunay.Geo.Winding.CLOCKWISE;
+			}
+
+			if(signedDoubleArea > 0)
+			{
+				return Delaunay.Geo.Winding.COUNTERCLOCKWISE;
+			}
+
+			return Delaunay.Geo.Winding.NONE;
+		}
+
+		/// <summary>
+		/// Shoelace sum, twice the signed area; the last vertex wraps to the first. Unit square
+		/// (0,0),(1,0),(1,1),(0,1) gives 2, so area 1, counterclockwise. An empty list gives 0.
+		/// </summary>
+		private float SignedDoubleArea()
+		{
+			int index, nextIndex;
+			int n = _vertices.Count;
+			Vector2 point, next;
+			float signedDoubleArea = 0;
+			for (index = 0; index < n; ++index)
+			{
+				nextIndex = (index + 1) % n;
+				point = _vertices[index];
+				next = _vertices[nextIndex];
+				signedDoubleArea += point.x * next.y - next.x * point.y;
+			}
+			return signedDoubleArea;
+		}
+	}
+}
