@@ -9,17 +9,21 @@ public class Arrow : MonoBehaviour
     public float speed = 25f;
     private bool isFlying;
 
+    /// <summary>
+    /// Leaves the pivot, so the arrow flies straight on while the pivot turns.
+    /// </summary>
     public void play()
     {
+        transform.parent = null;
         isFlying = true;
     }
 
     private void Update()
     {
-        // Along its local up, which points at the centre of the pivot and so of the wheel.
+        // Its local up pointed at the pivot's centre, which is the wheel's.
         if (isFlying)
         {
-            transform.localPosition += Vector3.up * (speed * Time.deltaTime);
+            transform.position += transform.up * (speed * Time.deltaTime);
         }
     }
 

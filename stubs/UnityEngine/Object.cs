@@ -174,6 +174,7 @@ namespace UnityEngine
         float worldAngle => angle + (parentT is null ? 0 : parentT.worldAngle);
         public Quaternion rotation { get => Quaternion.Euler(0, 0, worldAngle); set => angle = value.eulerAngles.z - (parentT is null ? 0 : parentT.worldAngle); }
         public Vector3 eulerAngles => rotation.eulerAngles;
+        public Vector3 up => Rotate(Vector3.up, worldAngle);
         public Vector3 lossyScale => parentT is null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
 
         public Vector3 position
