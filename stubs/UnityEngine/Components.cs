@@ -106,7 +106,8 @@ namespace UnityEngine
     /// <summary>Kept in a file of key=value lines, read on first use, written by Save.</summary>
     public static class PlayerPrefs
     {
-        internal static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "Game", "prefs");
+        internal static string file = Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "Game", "prefs");
         static Dictionary<string, int> values;
 
         static Dictionary<string, int> Values => values ??= File.Exists(file)
