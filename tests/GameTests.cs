@@ -23,10 +23,11 @@ public class RunTests : Play
     [Fact]
     public void SavedProgressComesBackAndTestFlagsOverrideIt()
     {
-        foreach (string key in new[] { "Highscore", "BossIdx", "Skin3", "currentSelectedSkin", "NeedTutorial" })
-        {
-            PlayerPrefs.SetInt(key, key == "Highscore" ? 12 : key == "BossIdx" ? 2 : key == "Skin3" ? 1 : 3);
-        }
+        PlayerPrefs.SetInt("Highscore", 12);
+        PlayerPrefs.SetInt("BossIdx", 2);
+        PlayerPrefs.SetInt("Skin3", 1);
+        PlayerPrefs.SetInt("currentSelectedSkin", 3);
+        PlayerPrefs.SetInt("NeedTutorial", 1);
         PlayerPrefs.SetInt("currentGold", 300);
         Launch();
         Assert.Equal("12", Text("Best"));
