@@ -85,7 +85,7 @@ public class RunTests : Play
         PlayerPrefs.SetInt("BossIdx", 5);
         Launch(game => { game.autoBoss = true; game.autoWin = true; });
         Assert.Equal("Boss:\nTin Crown", Text("World"));
-        Assert.Equal("boss5", Wheel.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("boss5", Face);
         Assert.Equal(1, PlayerPrefs.GetInt("NeedTutorial"));
         Host.Run(1);
         Assert.Equal("Tin Crown", Text("IntroName"));
@@ -107,10 +107,10 @@ public class RunTests : Play
         Throw(0.1f);
         Assert.True(SoundMananger.instance.sounds[4].source.isPlaying);
         Throw(0.1f);
-        Assert.Equal("face6", Wheel.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("face6", Face);
         Assert.True(Shown("Flash"));
         Host.Run(1.9f);
-        Assert.Equal("face7", Wheel.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("face7", Face);
         Assert.Equal(("1", "1"), (Text("BestScore"), Text("FinalScore")));
         Assert.True(Shown("NewBest"));
         Assert.Contains("Analytics Score: 1", log.ToString());
@@ -131,7 +131,7 @@ public class RunTests : Play
         Assert.InRange(gained, Game.minGold, Game.maxGold);
         Assert.Equal("$" + (150 + gained), Text("Gold"));
         Assert.Equal(150 + gained, PlayerPrefs.GetInt("currentGold"));
-        Assert.Equal("face8", Wheel.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("face8", Face);
         Assert.False(gold.gameObject.activeSelf);
         Assert.Equal("1", Text("Score"));
     }

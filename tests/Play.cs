@@ -30,6 +30,9 @@ public abstract class Play : IDisposable
     /// <summary>The current wheel: the last one built.</summary>
     protected static GameObject Wheel => Host.Scene(true).Last(g => g.name == "Wheel");
 
+    /// <summary>The sprite the current wheel shows: its face, or the boss.</summary>
+    protected static string Face => Wheel.GetComponent<SpriteRenderer>().sprite.name;
+
     /// <summary>
     /// Loads scene 0 with the steady routine; setup runs after Awake and before Start, as the
     /// inspector would.
