@@ -232,7 +232,9 @@ public class GameController : MonoBehaviour
             pingPongTime = 0.2f;
         }
 
-        // Relative scale of +0.3 played there and back, so the wheel returns to its own size.
+        // Relative scale of +0.3 played there and back, so the wheel returns to its own size; a pulse
+        // still running is completed first, so the next one does not start from its enlarged scale.
+        currentWheel.transform.DOKill(true);
         currentWheel.transform.DOScale(0.3f, 0.06f).
         SetRelative().SetLoops(2, LoopType.Yoyo);
 
@@ -252,7 +254,8 @@ public class GameController : MonoBehaviour
             PlayerPrefs.Save();
         }
 
-        if (islastArrow())
+        // Only the last arrow thrown clears the level, so an earlier one still in flight cannot.
+        if (islastArrow() && arrow == currentArrow)
         {
             onCheckLevelClear();
         }

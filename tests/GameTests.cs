@@ -60,6 +60,12 @@ public class RunTests : Play
         Transform next = Game.arrowPivot.transform.GetChild(0);
         Assert.Equal(-3.4f, next.localPosition.y, 3);
         Assert.NotEqual(0, Game.arrowPivot.transform.eulerAngles.z);
+
+        // A slow arrow and the next one land within the wheel's 0.12 s pulse: it ends at its own size.
+        next.GetComponent<Arrow>().speed = 3;
+        Throw(0.38f);
+        Throw(0.5f);
+        Assert.Equal(1f, Wheel.transform.localScale.x, 3);
     }
 
     [Fact]
@@ -68,7 +74,12 @@ public class RunTests : Play
         Launch();
         for (int i = 0; i < 7; i++)
         {
-            Throw(0.6f);
+            // The sixth, slow, is still in the air when the last is thrown: the level clears once.
+            if (i == 5)
+            {
+                Game.arrowPivot.transform.GetChild(0).GetComponent<Arrow>().speed = 3;
+            }
+            Throw(i == 5 ? 0.38f : 0.6f);
         }
         Assert.Equal("Level 2", Text("World"));
         Assert.Equal(1f, GameObject.Find("Level2").GetComponent<Image>().color.a, 3);

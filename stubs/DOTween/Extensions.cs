@@ -108,11 +108,18 @@ namespace DG.Tweening
         public static Tweener DOFade(this Image image, float endValue, float duration)
             => To(image, () => new Vector3(image.color.a, 0), v => image.color = new Color(image.color.r, image.color.g, image.color.b, v.x), new Vector3(endValue, 0), duration);
 
-        /// <summary>Kills the playing tweens of this target; those inside a sequence are left to it.</summary>
+        /// <summary>
+        /// Kills the playing tweens of this target, first run to their end when complete is set;
+        /// those inside a sequence are left to it.
+        /// </summary>
         public static int DOKill(this Component target, bool complete = false)
         {
             Tween[] found = TweenManager.active.Where(t => ReferenceEquals(t.target, target)).ToArray();
-            foreach (Tween t in found) t.killed = true;
+            foreach (Tween t in found)
+            {
+                if (complete) t.Step(float.PositiveInfinity);
+                t.killed = true;
+            }
             return found.Length;
         }
     }
