@@ -33,6 +33,8 @@ public class SoundMananger : MonoBehaviour
         // Every call sets pitch, so leaving it out resets the inspector value to 1.
         targetSound.pitch = pitch;
         targetSound.source.pitch = pitch;
+        // A normal play does not loop, even on a source that PlayLoop left looping.
+        targetSound.source.loop = false;
 
         if(oneShot)
               targetSound.source.PlayOneShot(targetSound.clip);
@@ -44,6 +46,7 @@ public class SoundMananger : MonoBehaviour
     /// </summary>
     public void Play (int soundId) {
         Sound s = this.sounds[soundId];
+        s.source.loop = false;
         s.source.Play();
     }
    
