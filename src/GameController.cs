@@ -292,8 +292,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     private float getLevelCompletion()
     {
-       int greenArrows = this.greenArrows[currentLevel];
-       return (float)numArrow/(float)greenArrows;
+       return (float)numArrow/greenArrows[currentLevel];
     }
 
     /// <summary>

@@ -87,7 +87,7 @@ public class SkinsInterface : MonoBehaviour
             Transform skinsSlots = transform.GetChild(3);
 
             Transform replaceSlot = skinsSlots.GetChild(rand);
-            replaceSlot.DOPunchScale((Vector2)new Vector2(1.5f,1.5f), 1f);
+            replaceSlot.DOPunchScale(new Vector2(1.5f,1.5f), 1f);
             Image objImg = replaceSlot.GetChild(0).GetComponent<Image>();
             objImg.color = Color.white;
 
