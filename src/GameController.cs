@@ -314,8 +314,8 @@ public class GameController : MonoBehaviour
         canPlay = false;
 
 
-        endGameUI.transform.GetChild(1).GetChild(0).GetComponent<Text>().text =  string.Empty +highscore;
-        endGameUI.transform.GetChild(1).GetChild(1).GetComponent<Text>().text =  string.Empty +currentScore;
+        endGameUI.transform.GetChild(1).GetChild(0).GetComponent<Text>().text =  "" + highscore;
+        endGameUI.transform.GetChild(1).GetChild(1).GetComponent<Text>().text =  "" + currentScore;
         
         idleTween.Kill();
         
@@ -524,8 +524,8 @@ public class GameController : MonoBehaviour
         {
             currentWorldUI.text = "Level " + getRealLevel();
         }
-        scoreText.text = string.Empty + currentScore;
-        highscoreText.text = string.Empty+ highscore;
+        scoreText.text = "" + currentScore;
+        highscoreText.text = "" + highscore;
     }
 
     /// <summary>
@@ -679,7 +679,7 @@ public class GameController : MonoBehaviour
             {
                 createArrows();
             });
-            FacebookSdkManager.LogAchievedLevelEvent(string.Empty + getRealLevel());
+            FacebookSdkManager.LogAchievedLevelEvent("" + getRealLevel());
         }
     }
 
