@@ -98,9 +98,9 @@ public class BlackListInterface : MonoBehaviour {
 	}
 
 	void onGetSkin(){
-		GameObject mainScrean = transform.parent.GetChild(7).gameObject;
-		mainScrean.SetActive(true);
-		mainScrean.GetComponent<SkinsInterface>().unlockSkin();
+		GameObject skinsScreen = transform.parent.GetChild(7).gameObject;
+		skinsScreen.SetActive(true);
+		skinsScreen.GetComponent<SkinsInterface>().unlockSkin();
 		
 		// Storing the current group keeps the gift button disabled until currentBossIdx reaches a
 		// later group.

@@ -80,10 +80,10 @@ public class GameController : MonoBehaviour
     /// <summary>
     /// Unlocks are written to PlayerPrefs at once, so they survive a crash before the next save.
     /// </summary>
-    internal void unlockSkin(int rand)
+    internal void unlockSkin(int skin)
     {
-        unlockedSkins[rand]= true;        
-        PlayerPrefs.SetInt("Skin"+rand, 1);
+        unlockedSkins[skin]= true;        
+        PlayerPrefs.SetInt("Skin"+skin, 1);
         PlayerPrefs.Save();
     }
 
@@ -555,14 +555,14 @@ public class GameController : MonoBehaviour
                 FacebookSdkManager.LogCompletedTutorialEvent("TutorialCompleted", true);
             }
             needToShowTutorial = false;
-            Transform g = currentWheel.transform.GetChild(0);
-            Debug.Log("AFF: "+ g.childCount);
+            Transform canvas = currentWheel.transform.GetChild(0);
+            Debug.Log("AFF: "+ canvas.childCount);
             int c = 0;
             // The loop does not advance c; each pass removes child 0 by unparenting it, so the
             // count shrinks to zero.
-            while (c < g.childCount)
+            while (c < canvas.childCount)
             {
-                GameObject arrow = g.GetChild(c).gameObject;
+                GameObject arrow = canvas.GetChild(c).gameObject;
                 arrow.transform.parent = null;
                 Debug.Log(arrow);
                 arrow.GetComponent<Collider2D>().enabled = false;
